@@ -295,6 +295,11 @@ public class GamePlayDesign : MonoBehaviour
 		if (PlayerPrefs.GetInt ("star" + (MainMenu.CurrentLevel - 1)) <= BodyTrigger.Star) {
 			PlayerPrefs.SetInt ("star" + (MainMenu.CurrentLevel - 1), BodyTrigger.Star);
 		}
+		// "levels" is the highest unlocked index, so completing level n unlocks index n. It is
+		// never lowered, and never raised past the last level, index 29.
+		if (MainMenu.CurrentLevel <= 29 && PlayerPrefs.GetInt ("levels") < MainMenu.CurrentLevel) {
+			PlayerPrefs.SetInt ("levels", MainMenu.CurrentLevel);
+		}
 		// The panel appears 2 s later in scaled time, during the crowd sound.
 		Invoke ("Complete", 2);
 	}

@@ -131,12 +131,14 @@ public class MainMenu : MonoBehaviour
         }
 
         // "bikes" must stay below Bikes.Length and below the store child count, or this throws.
+        // The menu starts from the saved bike.
+        bikeIndex = CurrentBike = PlayerPrefs.GetInt("bikes");
         Bikes[PlayerPrefs.GetInt("bikes")].SetActive(true);
         StoreUpgradePanel.transform.GetChild(0).GetChild(PlayerPrefs.GetInt("bikes")).gameObject.SetActive(true);
 
         // Any stored value other than "true", including a missing key, selects the gravity
-        // control. isControl is not loaded here, so the first "control" toggle always sets the
-        // handle mode.
+        // control. isControl starts from the saved value, so the first "control" toggle flips it.
+        isControl = PlayerPrefs.GetString("control") == "true";
         Handle.interactable = (PlayerPrefs.GetString("control") == "true") ? true : false;
         Gravity.interactable = (PlayerPrefs.GetString("control") == "true") ? false : true;
 
@@ -475,7 +477,7 @@ public class MainMenu : MonoBehaviour
         else if (ButtonName == "quit")
         {
             NewGamePanel.SetActive(false);
-            QuitPanel.SetActive(false);
+            QuitPanel.SetActive(true);
         }
         else if (ButtonName == "quitYes")
         {
@@ -535,8 +537,8 @@ public class MainMenu : MonoBehaviour
     }
 
     /// <summary>
-    /// Lives are rebuilt from bikeIndex, not the stored "bikes" value. bikeIndex stays 0 until the
-    /// garage arrows change it this session. Both branches load the next scene index.
+    /// Lives are rebuilt from bikeIndex, which Start takes from the stored "bikes" value and the
+    /// garage arrows change. Both branches load the next scene index.
     /// </summary>
     public void LevelSelection(int levelNum)
     {
@@ -628,13 +630,11 @@ public class MainMenu : MonoBehaviour
     {
         while (true)
         {
-            // The first draw excludes the last hint, since the int Range upper bound is exclusive.
-            // The second draw includes it. temp must not be empty.
-            int i = Random.Range(0, temp.Length - 1);
+            // The int Range upper bound is exclusive, so every hint can be drawn. temp must not be
+            // empty.
+            int i = Random.Range(0, temp.Length);
             hintsText.text = temp[i];
             yield return new WaitForSeconds(3f);
-            i = Random.Range(0, temp.Length);
-            hintsText.text = temp[i];
         }
     }
 }

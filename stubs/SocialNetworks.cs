@@ -1,0 +1,7 @@
+// Stand-in for the phone's native share sheet: prints what would be shared.
+using UnityEngine;
+
+public static class SocialNetworks
+{
+    public static void ShareURL(string title, string url) => Debug.Log("[share] " + title + ": " + url);
+}
