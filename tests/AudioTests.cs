@@ -19,4 +19,23 @@ public class AudioTests : Game
         Assert.Equal(0, MyAudioSettings.soundEffects);
         Assert.False(PlaySound.audioEffect.isPlaying);
     }
+
+    [Fact]
+    public void A2_EffectsPlayOnlyWhileOnAndMusicPauses()
+    {
+        Start();
+        var clip = PlaySound.instance.CrowdSound;
+        string Effects() => Output(() =>
+        {
+            PlaySound.PlayEffect(PlaySound.audioEffect, clip);
+            PlaySound.PlayClipAtPoint(clip, new Vector3());
+            PlaySound.instance.PlayCrowdSound();
+            PlaySound.instance.PlayCrashSound();
+        });
+        Assert.Equal(4, Effects().Split("CrowdSound").Length - 1);
+        MyAudioSettings.ToggleSaveSoundEffectsSettings();
+        Assert.Equal("", Effects());
+        PlaySound.PauseBgMusic();
+        Assert.False(PlaySound.audioEffect.isPlaying);
+    }
 }

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -11,10 +13,17 @@ using Xunit;
 /// </summary>
 public abstract class Game
 {
-    // No saved prefs and the statics as a new process has them, then the scene opens.
+    // Saved prefs as given ("key value; ..."), the statics as a new process has them, then the scene.
     protected static void Start(string scene = null, string prefs = "")
     {
         PlayerPrefs.DeleteAll();
+        foreach (var pref in prefs.Split(';').Select(p => p.Trim().Split(' ')).Where(p => p.Length == 2))
+        {
+            if (int.TryParse(pref[1], out int value))
+                PlayerPrefs.SetInt(pref[0], value);
+            else
+                PlayerPrefs.SetString(pref[0], pref[1]);
+        }
         MainMenu.MenuBool = true;
         MainMenu.CurrentLevel = 1;
         MainMenu.CurrentBike = 0;
@@ -25,36 +34,41 @@ public abstract class Game
         MyAudioSettings.background = MyAudioSettings.soundEffects = 1;
         AdsManager.videoLoaded = true;
         Application.quitRequested = false;
-        Input.acceleration = new Vector3();
-        Play(prefs);
         Host.Start(scene);
     }
 
-    // Host commands, separated by ';'; "set key value" saves a pref first.
-    protected static void Play(string commands)
+    // From the menu into the level, past the countdown.
+    protected static void Ride(int level = 1, string prefs = "")
     {
-        foreach (var command in commands.Split(';').Select(c => c.Trim()).Where(c => c != ""))
-        {
-            var words = command.Split(' ');
-            if (words[0] == "set")
-                PlayerPrefs.SetInt(words[1], int.Parse(words[2]));
-            else
-                Host.Run(command);
-        }
+        Start(null, "levels " + (level - 1) + ";" + prefs);
+        Play("press career;" + (level > 15 ? "press Lback;" : "") + "press Level" + level + "; wait 4");
     }
 
-    // Starts a ride of the level on the bike, with the saved lives, and runs past the countdown.
-    protected static void Ride(int level = 1, int bike = 0, int lives = 2)
+    // Host commands separated by ';'; returns what they printed.
+    protected static string Play(string commands) => Output(() =>
     {
-        Start("scene2");
-        MainMenu.CurrentLevel = level;
-        MainMenu.CurrentBike = bike;
-        MainMenu.Currentlives = lives;
-        Host.Start("scene2");
-        Play("wait 4");
+        foreach (var command in commands.Split(';'))
+            Host.Run(command);
+    });
+
+    protected static string Output(Action act)
+    {
+        var console = Console.Out;
+        var output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            act();
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return output.ToString();
     }
 
     protected static bool Shown(string name) => GameObject.Find(name) != null;
     protected static string TextOf(string name) => GameObject.Find(name).GetComponent<Text>().text;
-    protected static float X(string name) => GameObject.Find(name).transform.position.x;
+    protected static bool Interactable(string name) => GameObject.Find(name).GetComponent<Button>().interactable;
+    protected static Rigidbody Bike => GameObject.FindGameObjectWithTag("OurPlayer").GetComponent<Rigidbody>();
 }
