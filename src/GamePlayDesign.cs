@@ -182,7 +182,8 @@ public class GamePlayDesign : MonoBehaviour
 	public void GameButtonDesign (string BtnNme)
 	{
 		if (BtnNme == "home") {
-			
+			// Home is pressed from the pause panel too, where time is frozen.
+			Time.timeScale = 1;
 			LevelPanel = true;
 			AdsManager.Instance.hideLargeNativeAd ();
 			Application.LoadLevel (0);

@@ -256,8 +256,9 @@ public class RideTests : Game
         Assert.False(GamePlayDesign.isStar[0]);
         Assert.Equal(-47, X("BikeBody"));
 
-        Play("wait 4; key Escape; press home");
+        Play("wait 4; key Escape; wait 0.2; press home");
         Assert.Equal(0, Application.loadedLevel);
+        Assert.Equal(1, Time.timeScale);
         Assert.True(Shown("LevelSelctionPanel"));
     }
 
