@@ -48,7 +48,7 @@ public static class Host
                 default: Console.WriteLine("unknown command: " + words[0]); return;
             }
         }
-        catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException)
+        catch (Exception e)
         {
             Console.WriteLine("cannot run \"" + line + "\": " + e.Message);
         }
