@@ -277,6 +277,9 @@ public class GamePlayDesign : MonoBehaviour
 		LevelPausePanel.SetActive (false);
 		AdsManager.Instance.hideBanner ();
 		AdsManager.Instance.hideLargeNativeAd ();
+		// A resume within 0.2 s of the pause drops the pause ad and the freeze still pending.
+		CancelInvoke ("showPauseAds");
+		CancelInvoke ("TimeScaleZero");
 		Time.timeScale = 1;
 	}
 

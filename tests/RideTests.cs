@@ -74,6 +74,9 @@ public class RideTests : Game
         Play("key Escape; wait 0.2; press resume");
         Assert.Equal(1, Time.timeScale);
         Assert.False(Shown("LevelPausePanel"));
+        var quick = Play("key Escape; wait 0.05; key Escape; wait 0.5");
+        Assert.Equal(1, Time.timeScale);
+        Assert.DoesNotContain("PauseAD", quick);
     }
 
     [Fact]

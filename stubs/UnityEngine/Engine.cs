@@ -21,6 +21,7 @@ namespace UnityEngine
             public double due;
             public MonoBehaviour owner;
             public bool coroutine;
+            public string name;
             public Action act;
         }
 
@@ -28,8 +29,11 @@ namespace UnityEngine
         static double now;
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
-        internal static void Schedule(float delay, MonoBehaviour owner, bool coroutine, Action act) =>
-            timers.Add(new Timer { due = now + delay, owner = owner, coroutine = coroutine, act = act });
+        internal static void Schedule(float delay, MonoBehaviour owner, bool coroutine, Action act, string name = null) =>
+            timers.Add(new Timer { due = now + delay, owner = owner, coroutine = coroutine, act = act, name = name });
+
+        internal static void Cancel(MonoBehaviour owner, string name) =>
+            timers.RemoveAll(t => t.owner == owner && t.name == name);
 
         // Finds the method by name, private ones included, as Unity does; an exception in a script
         // is printed and the frame goes on.

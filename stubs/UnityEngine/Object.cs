@@ -146,7 +146,9 @@ namespace UnityEngine
         public static void print(object message) => Debug.Log(message);
 
         // Runs after the delay in scaled time, even on an inactive object, unless it is destroyed.
-        public void Invoke(string methodName, float time) => Engine.Schedule(time, this, false, () => Engine.Call(this, methodName));
+        public void Invoke(string methodName, float time) => Engine.Schedule(time, this, false, () => Engine.Call(this, methodName), methodName);
+
+        public void CancelInvoke(string methodName) => Engine.Cancel(this, methodName);
 
         public void StartCoroutine(string methodName) => StartCoroutine((IEnumerator)Engine.Call(this, methodName));
 
