@@ -98,9 +98,9 @@ public class Wheels : MonoBehaviour
         if (obj.gameObject.tag == "star1" || obj.gameObject.tag == "star2" || obj.gameObject.tag == "star3")
         {
             GameObject.Find("AudioSources").transform.GetChild(0).GetComponent<AudioSource>().Play();
-            GameObject co = GameObject.Find("CoinSmoke");
-            co.transform.position = obj.transform.position;
-            co.GetComponent<ParticleSystem>().Play();
+            GameObject coinSmoke = GameObject.Find("CoinSmoke");
+            coinSmoke.transform.position = obj.transform.position;
+            coinSmoke.GetComponent<ParticleSystem>().Play();
             if (obj.gameObject.tag == "star1")
             {
                 GamePlayDesign.isStar[0] = true;
