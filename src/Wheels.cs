@@ -53,13 +53,6 @@ public class Wheels : MonoBehaviour
 
         if (isFanOn2)
         {
-            float add = 0;
-            if (transform.parent.GetComponent<Motorcycle_Controller>().accelerate)
-            {
-                add = .1f;
-            }
-            else
-                add = 0;
             // "fan2" always pushes -10 along x per physics step, whatever the accelerate state.
             transform.parent.GetComponent<Motorcycle_Controller>().body.AddForce(new Vector3(-10, 0, 0), ForceMode.VelocityChange);
         }
