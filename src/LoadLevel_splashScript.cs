@@ -36,12 +36,12 @@ public class LoadLevel_splashScript : MonoBehaviour
 	}
 
 	public static LoadLevel_splashScript instance;
-	float load_started_value = 0.01f;
+	float load_step_value = 0.01f;
 
 	public void pass_loading_level (int level_number)
 	{
 		// 0.01 every 0.03 s takes about 100 steps, roughly 3 s, before the switch runs.
-		load_started_value = 0.01f;
+		load_step_value = 0.01f;
 		StartCoroutine (load_level_number (level_number));
 	}
 
@@ -49,7 +49,7 @@ public class LoadLevel_splashScript : MonoBehaviour
 	{
 	
 		while (load_val < 1f) {
-			load_val += load_started_value;
+			load_val += load_step_value;
 			if (slider) {
 				slider.value = load_val;
 			}
